@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Single shared dialog. Every ShowPopup overwrites all content and callbacks, so only the latest

@@ -157,9 +157,6 @@ namespace UnityEngine
         public static T[] LoadAll<T>(string path) where T : Object => Object.Live<T>().ToArray();
     }
 
-    // The scripts only name it.
-    public static class Random { }
-
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
