@@ -16,6 +16,6 @@ public class AdBtn : MonoBehaviour
         // Polled every frame, so the button dims to 0.2 alpha and ignores input whenever no
         // rewarded video is loaded.
         cg.alpha = Obderex_adsController_Admost.instance.IsARewardVideoLoaded() ? 1 : 0.2f;
-        cg.interactable = Obderex_adsController_Admost.instance.IsARewardVideoLoaded() ? true : false;
+        cg.interactable = Obderex_adsController_Admost.instance.IsARewardVideoLoaded();
     }
 }

@@ -56,7 +56,7 @@ public class BinBtn : MonoBehaviour
 
     public void SetActiveState(bool isActive)
     {
-        _bgCircle.sprite = isActive == true ? _activeSprite : _inactiveSprite;
+        _bgCircle.sprite = isActive ? _activeSprite : _inactiveSprite;
     }
 
     public void OnBtnPressed()
@@ -66,7 +66,7 @@ public class BinBtn : MonoBehaviour
             return;
 
         // During bin time a press goes to the shield handler, whatever the count.
-        if (GamePlay.instance.isInBinTime == true)
+        if (GamePlay.instance.isInBinTime)
         {
             GamePlay.instance.OnClickShieldPressed();
             SetActiveState(false);
